@@ -1,0 +1,7 @@
+using System.Windows.Forms;
+using XDesignerDom;
+
+namespace XDesigner
+{
+	public delegate bool RefreshTreeNodeHandler(TreeNode node, DesignElement element);
+}
