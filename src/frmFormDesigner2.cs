@@ -7,8 +7,6 @@ using XDesignerProperty;
 using XDesignerGUI;
 using XDesignerDom;
 using XDesigner;
-using Windows32;
-using ICSharpCode.Core;
 using ICSharpCode.TextEditor.Document;
 using ICSharpCode.TextEditor;
 

@@ -2,10 +2,8 @@ using System;
 using System.Resources;
 using System.Windows.Forms;
 using XDesignerDom;
-using XDesignerDom.Action;
 using XDesignerDom.ControlBase;
 using XDesignerProperty;
-using XDesignerDom.Enums;
 
 namespace XDesigner.WinForm {
     public class DesignProgressbar : DesignProgressbarBase, IWinFormElement {

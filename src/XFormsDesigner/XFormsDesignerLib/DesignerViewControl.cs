@@ -8,7 +8,6 @@ using System.Windows.Forms.Design;
 using XDesignerCommon;
 using XDesignerGUI;
 using XDesignerDom;
-using XDesignerDesignerHost;
 using XDesignerProperty;
 
 namespace XDesigner

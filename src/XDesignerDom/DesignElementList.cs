@@ -1,0 +1,5 @@
+using System.Collections.Generic;
+
+namespace XDesignerDom {
+    public class DesignElementList : List<DesignElement> { }
+}

@@ -1,0 +1,4 @@
+namespace XDesignerDom {
+    // the rubber shape drawn while creating an element
+    public enum ReversibleShapeStyle { Rectangle, Line }
+}

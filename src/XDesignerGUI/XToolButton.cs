@@ -1,0 +1,16 @@
+using System.Drawing;
+
+namespace XDesignerGUI {
+    // a command button of the toolbar; push buttons of a group act as one radio group, toggles keep their state
+    public class XToolButton {
+        public string Command { get; set; }
+        public string Text { get; set; }
+        public string ToolTip { get; set; }
+        public string Group { get; set; }
+        public bool IsPushButton { get; set; }
+        public bool IsToggle { get; set; }
+        public bool Pushed { get; set; }
+        public bool Enable { get; set; } = true;
+        public Rectangle Bounds { get; set; }
+    }
+}

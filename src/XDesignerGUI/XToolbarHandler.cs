@@ -1,0 +1,3 @@
+namespace XDesignerGUI {
+    public delegate void XToolbarHandler(XToolbar toolbar, XToolButton button);
+}

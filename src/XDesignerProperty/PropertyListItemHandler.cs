@@ -1,0 +1,3 @@
+namespace XDesignerProperty {
+    public delegate void PropertyListItemHandler(PropertyList list, PropertyListItem item);
+}

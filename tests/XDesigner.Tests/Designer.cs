@@ -1,0 +1,33 @@
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using XDesigner.WinForm;
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace XDesigner.Tests {
+    // the main form started as Main starts it, and its protected parts
+    static class Designer {
+        // the shipped files are put beside the program's host for the time the form is open
+        public static frmFormDesigner2 Start() {
+            string[] files = System.IO.Directory.GetFiles(System.AppDomain.CurrentDomain.BaseDirectory, "f*.*")
+                .Where(f => f.EndsWith(".xml") || f.EndsWith(".vbs")).ToArray();
+            foreach (string f in files) System.IO.File.Copy(f, System.IO.Path.Combine(Application.StartupPath, System.IO.Path.GetFileName(f)), true);
+            frmFormDesigner2 form = new frmFormDesigner2();
+            form.Disposed += (s, e) => { foreach (string f in files) System.IO.File.Delete(System.IO.Path.Combine(Application.StartupPath, System.IO.Path.GetFileName(f))); };
+            form.Show();
+            form.AfterLoad();
+            Application.DoEvents();
+            return form;
+        }
+        public static T Get<T>(object o, string strName) {
+            for (System.Type t = o.GetType(); t != null; t = t.BaseType) {
+                FieldInfo f = t.GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return (T)f.GetValue(o);
+            }
+            return default(T);
+        }
+        public static object Call(object o, string strName, params object[] args) {
+            return o.GetType().GetMethod(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+        }
+    }
+}
