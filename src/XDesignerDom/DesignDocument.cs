@@ -245,14 +245,22 @@ namespace XDesignerDom {
             }
             return bmp;
         }
+        // an EMF file holding the picture as one StretchDIBits record
         public bool CreateMetaImage(Stream stream) {
-            using (Bitmap bmp = new Bitmap(1, 1))
-            using (Graphics rg = Graphics.FromImage(bmp)) {
-                IntPtr hdc = rg.GetHdc();
-                Metafile mf = new Metafile(stream, hdc, new Rectangle(0, 0, Width, Height), MetafileFrameUnit.Pixel, EmfType.EmfPlusDual);
-                rg.ReleaseHdc(hdc);
-                using (Graphics g = Graphics.FromImage(mf)) DrawTo(g);
-                mf.Dispose();
+            using (Bitmap bmp = CreateBMP(1, 0)) {
+                int w = bmp.Width, h = bmp.Height, intBits = w * h * 4, intRecord = 80 + 40 + intBits;
+                BinaryWriter writer = new BinaryWriter(stream);
+                Action<int[]> write = values => { foreach (int v in values) writer.Write(v); };
+                write(new[] { 1, 88, 0, 0, w - 1, h - 1, 0, 0, w * 3125 / 100, h * 3125 / 100, 0x464D4520, 0x10000, 88 + intRecord + 20, 3 });
+                writer.Write((short)1);
+                writer.Write((short)0);
+                write(new[] { 0, 0, 0, 1024, 768, 320, 240 });
+                write(new[] { 81, intRecord, 0, 0, w - 1, h - 1, 0, 0, 0, 0, w, h, 80, 40, 120, intBits, 0, 0x00CC0020, w, h });
+                write(new[] { 40, w, h, 0x200001, 0, intBits, 0, 0, 0, 0 });
+                for (int y = h - 1; y >= 0; y--)
+                    for (int x = 0; x < w; x++) writer.Write(bmp.GetPixel(x, y).ToArgb());
+                write(new[] { 14, 20, 0, 16, 20 });
+                writer.Flush();
             }
             return true;
         }

@@ -103,7 +103,7 @@ namespace XDesignerProperty {
 
         public void RefreshSize() {
             if (myBindControl == null) return;
-            foreach (Control editor in myEditors) editor.Width = Math.Max(40, myBindControl.ClientSize.Width - 86);
+            foreach (Control editor in myEditors) editor.Width = Math.Max(40, myBindControl.ClientSize.Width - 104);
         }
     }
 }

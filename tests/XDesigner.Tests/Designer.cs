@@ -19,6 +19,15 @@ namespace XDesigner.Tests {
             Application.DoEvents();
             return form;
         }
+        // a toolbar click, as the user's
+        public static void Click(frmDesignerBase form, string strCommand) { form.myToolbar.Click(form.myToolbar.GetButton(strCommand)); }
+        // a left drag on the design panel between two document points
+        public static void Drag(frmDesignerBase form, int x1, int y1, int x2, int y2) {
+            Control panel = Get<Control>(form, "ctlDesign");
+            Call(panel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, x1 + 10, y1 + 10, 0));
+            Call(panel, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, x2 + 10, y2 + 10, 0));
+            Call(panel, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x2 + 10, y2 + 10, 0));
+        }
         public static T Get<T>(object o, string strName) {
             for (System.Type t = o.GetType(); t != null; t = t.BaseType) {
                 FieldInfo f = t.GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
