@@ -36,7 +36,9 @@ namespace XDesigner.Tests {
             return default(T);
         }
         public static object Call(object o, string strName, params object[] args) {
-            return o.GetType().GetMethod(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+            System.Type t = o.GetType();
+            while (t.GetMethod(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly) == null) t = t.BaseType;
+            return t.GetMethod(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly).Invoke(o, args);
         }
     }
 }
