@@ -28,6 +28,21 @@ namespace XDesigner.Tests {
             Call(panel, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, x2 + 10, y2 + 10, 0));
             Call(panel, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x2 + 10, y2 + 10, 0));
         }
+        // answers the next modal dialog that opens while action runs
+        public static void AnswerDialog(System.Action action, DialogResult result, System.Action<Form> look = null) {
+            var open = Application.OpenForms.Cast<Form>().ToList();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) => {
+                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !open.Contains(f) && f.Visible);
+                if (dlg == null) return;
+                timer.Stop();
+                if (look != null) look(dlg);
+                dlg.DialogResult = result;
+            };
+            timer.Start();
+            action();
+            timer.Stop();
+        }
         public static T Get<T>(object o, string strName) {
             for (System.Type t = o.GetType(); t != null; t = t.BaseType) {
                 FieldInfo f = t.GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);

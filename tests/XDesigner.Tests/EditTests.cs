@@ -116,5 +116,33 @@ namespace XDesigner.Tests {
                 Assert.False(Designer.Get<Panel>(form, "pnlScaleViewer").Visible);
             }
         }
+
+        [Fact]
+        public void FontAndTextColorGoToEverySelectedElementWithText() {
+            using (var form = Designer.Start()) {
+                var doc = Designer.Get<WinFormDesignDocument>(form, "myDesignDocument");
+                var (win, b) = ThreeButtons(form, doc);
+                var list = Designer.Get<XDesignerProperty.PropertyList>(form, "myPropertyList");
+                doc.SetCurrentObject(b[0]);
+                list.ChangeValue(list.Items["font"], "Serif, 14pt");
+                list.ChangeValue(list.Items["textcolor"], Color.Red);
+                doc.AddSelection(b[1]);
+                Designer.AnswerDialog(() => form.HandleCommand("font"), DialogResult.OK);
+                Designer.AnswerDialog(() => form.HandleCommand("textcolor"), DialogResult.OK);
+                Assert.Equal(14f, b[1].Font.Size);
+                Assert.Equal(Color.Red.ToArgb(), b[1].TextColor.ToArgb());
+                Assert.Equal(Control.DefaultFont, b[2].Font);
+            }
+        }
+
+        [Fact]
+        public void AboutShowsNameIconAndText() {
+            using (var form = Designer.Start()) {
+                string strText = null;
+                Designer.AnswerDialog(() => form.HandleCommand("about"), DialogResult.OK,
+                    dlg => strText = dlg.Text + "|" + string.Join("|", dlg.Controls.OfType<Label>().Select(l => l.Text)) + "|" + (dlg.Controls.OfType<PictureBox>().Single().Image != null));
+                Assert.Equal("XDesigner 窗体设计器|XDesigner 窗体设计器|" + AppResource.Instance.GetStringRes("about") + "|True", strText);
+            }
+        }
     }
 }

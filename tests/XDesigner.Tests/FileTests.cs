@@ -26,7 +26,10 @@ namespace XDesigner.Tests {
                 Assert.False(doc.Modified);
                 string strSaved = XmlOf(doc);
                 Assert.Contains("<link element1=\"NewWindow1/Button1\" element2=\"NewWindow2\"", File.ReadAllText(strFile));
-                Designer.Click(form, "new");
+                doc.Modified = true;
+                Designer.AnswerDialog(() => Designer.Click(form, "new"), System.Windows.Forms.DialogResult.Cancel);
+                Assert.NotEmpty(doc.Items);
+                Designer.AnswerDialog(() => Designer.Click(form, "new"), System.Windows.Forms.DialogResult.No);
                 Assert.Empty(doc.Items);
                 control.FileName = strFile;
                 control.ReOpenFile();
