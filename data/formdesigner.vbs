@@ -3,6 +3,6 @@ Sub window_load()
     window.Status = "脚本已加载"
 End Sub
 
-Sub ShowXML()
+Sub TogglePreview()
     window.HandleCommand("preview")
 End Sub

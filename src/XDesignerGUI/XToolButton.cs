@@ -9,7 +9,17 @@ namespace XDesignerGUI {
         public string Group { get; set; }
         public bool IsPushButton { get; set; }
         public bool IsToggle { get; set; }
-        public bool Pushed { get; set; }
+        internal XToolbar myOwner;
+        protected bool bolPushed;
+        // pushing a push button releases the others of its group
+        public bool Pushed {
+            get { return bolPushed; }
+            set {
+                bolPushed = value;
+                if (value && IsPushButton && myOwner != null)
+                    foreach (XToolButton b in myOwner.Buttons) if (b != this && b.Group == Group && b.IsPushButton) b.bolPushed = false;
+            }
+        }
         public bool Enable { get; set; } = true;
         public Rectangle Bounds { get; set; }
     }

@@ -34,7 +34,7 @@ namespace XDesignerGUI {
             if (RootElement == null) return;
             foreach (XmlElement node in RootElement.SelectNodes("group/button")) {
                 string strType = node.GetAttribute("type");
-                myButtons.Add(new XToolButton {
+                myButtons.Add(new XToolButton { myOwner = this,
                     Command = node.GetAttribute("command"), Text = node.GetAttribute("text"), ToolTip = node.GetAttribute("tooltip"),
                     Group = ((XmlElement)node.ParentNode).GetAttribute("name"), IsPushButton = strType == "push", IsToggle = strType == "toggle",
                     Pushed = node.GetAttribute("pushed") == "true", Enable = node.GetAttribute("enable") != "false"
@@ -46,7 +46,6 @@ namespace XDesignerGUI {
         public void SetPushed(string strCommand, bool bolPushed) {
             XToolButton b = GetButton(strCommand);
             if (b == null) return;
-            if (bolPushed && b.IsPushButton) foreach (XToolButton other in myButtons) if (other.Group == b.Group && other.IsPushButton) other.Pushed = false;
             b.Pushed = bolPushed;
             UpdateButtonState();
         }

@@ -26,6 +26,7 @@ namespace XDesigner.Tests {
                 DesignWinForm win = Assert.IsType<DesignWinForm>(Assert.Single(doc.Items));
                 Assert.Equal(new Rectangle(20, 20, 360, 280), win.Bounds);
                 Assert.True(form.myToolbar.GetPushed("point"));
+                Assert.False(form.myToolbar.GetPushed("window"));
                 Designer.Click(form, "groupbox");
                 Designer.Drag(form, 40, 60, 240, 200);
                 Designer.Click(form, "button");
