@@ -21,7 +21,7 @@ namespace XDesigner {
         public static void SetStatus(string strText) {
             if (myInstance == null) return;
             myInstance.lblStatus.Text = strText;
-            myInstance.lblStatus.Refresh();
+            foreach (Control c in myInstance.Controls) c.Refresh();
         }
     }
 }
