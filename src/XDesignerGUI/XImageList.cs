@@ -12,7 +12,7 @@ namespace XDesignerGUI {
         public int Add(string strName, Stream stream) {
             if (stream == null) return -1;
             myNames.Add(strName);
-            myImages.Add(new Bitmap(stream));
+            using (Image img = Image.FromStream(stream)) myImages.Add(new Bitmap(img));
             return myImages.Count - 1;
         }
         public int Add(string strName, string strFileName) {
