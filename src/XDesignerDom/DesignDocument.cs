@@ -206,10 +206,7 @@ namespace XDesignerDom {
             FixBounds(true);
         }
         public void ToXMLFile(string strFileName) {
-            XmlDocument doc = new XmlDocument();
-            doc.AppendChild(doc.CreateElement(TagName));
-            ToXML(doc.DocumentElement);
-            doc.Save(strFileName);
+            DocumentXSLTransform.CreateXML(this).Save(strFileName);
         }
         public DesignDocumentReader CreateReader() { return new DesignDocumentReader { Document = this }; }
         public void Clear() {

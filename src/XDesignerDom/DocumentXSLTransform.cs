@@ -23,7 +23,7 @@ namespace XDesignerDom {
                 return false;
             }
         }
-        static XmlDocument CreateXML(DesignElement element) {
+        internal static XmlDocument CreateXML(DesignElement element) {
             XmlDocument doc = new XmlDocument();
             doc.AppendChild(doc.CreateElement(element.TagName));
             element.ToXML(doc.DocumentElement);
