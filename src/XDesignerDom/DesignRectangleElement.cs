@@ -7,7 +7,10 @@ namespace XDesignerDom {
         protected string strID = "";
         protected string strText = "";
         protected Rectangle myBounds = new Rectangle(0, 0, 80, 24);
-        public Rectangle Bounds { get { return myBounds; } set { myBounds = value; } }
+        public Rectangle Bounds {
+            get { return myBounds; }
+            set { myBounds = value; if (myOwnerDocument != null) myOwnerDocument.ElementLocationChange(this); }
+        }
         public string ID { get { return strID; } }
         public int Width { get { return myBounds.Width; } set { myBounds.Width = value; } }
         public int Height { get { return myBounds.Height; } set { myBounds.Height = value; } }
@@ -30,6 +33,7 @@ namespace XDesignerDom {
             if (Loader.HasModified("top")) myBounds.Y = Loader.GetInteger("top", 0);
             if (Loader.HasModified("width")) myBounds.Width = Loader.GetInteger("width", 0);
             if (Loader.HasModified("height")) myBounds.Height = Loader.GetInteger("height", 0);
+            Bounds = myBounds;
         }
         protected void WriteBounds(IPropertyPackage Saver) {
             Saver.SetInteger("left", myBounds.Left, int.MinValue);

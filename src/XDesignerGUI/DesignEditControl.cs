@@ -127,7 +127,6 @@ namespace XDesignerGUI {
                     int intMaxY = parent == myDocument ? int.MaxValue : parent.ClientHeight - r.Height;
                     r.Location = new Point(Math.Max(0, Math.Min(r.X, intMaxX)), Math.Max(0, Math.Min(r.Y, intMaxY)));
                     element.Bounds = r;
-                    myDocument.ElementLocationChange(element);
                 }
             } else if (intDragMode == 4) {
                 DesignRectangleElement element = (DesignRectangleElement)myDocument.CurrentObject;
@@ -138,7 +137,6 @@ namespace XDesignerGUI {
                 if (intHandle <= 2) t += dy;
                 if (intHandle >= 4 && intHandle <= 6) b += dy;
                 if (rt - l >= 4 && b - t >= 4) element.Bounds = Rectangle.FromLTRB(l, t, rt, b);
-                myDocument.ElementLocationChange(element);
             } else if (intDragMode == 0) return;
             myLastPoint = p;
             Invalidate();

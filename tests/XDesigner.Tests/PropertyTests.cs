@@ -45,5 +45,27 @@ namespace XDesigner.Tests {
                 Assert.Equal("NewWindow1 (主窗体)", tree.GetNode(win).Text);
             }
         }
+
+        [Fact]
+        public void LinkEndFollowsButtonMovedByPropertiesAndAlign() {
+            using (var form = Designer.Start()) {
+                var doc = Designer.Get<WinFormDesignDocument>(form, "myDesignDocument");
+                var list = Designer.Get<PropertyList>(form, "myPropertyList");
+                var win = (DesignWinForm)doc.Items[0];
+                var button = win.Items.OfType<DesignButton>().Single();
+                var link = doc.Items.OfType<DesignFormLink>().Single();
+                Point Center() { Rectangle r = button.AbsBounds; return new Point(r.X + r.Width / 2, r.Y + r.Height / 2); }
+                doc.SetCurrentObject(button);
+                Edit(list, "top", 20);
+                Assert.Equal(Center(), link.AbsBounds.Location);
+                doc.SetCurrentObject(win.Items[0]);
+                doc.AddSelection(button);
+                Designer.Click(form, "alignleft");
+                Assert.Equal(Center(), link.AbsBounds.Location);
+                doc.SetCurrentObject(win);
+                Edit(list, "left", 60);
+                Assert.Equal(Center(), link.AbsBounds.Location);
+            }
+        }
     }
 }
