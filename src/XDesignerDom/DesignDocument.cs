@@ -83,10 +83,9 @@ namespace XDesignerDom {
             SetCurrent(mySelection[0]);
         }
         void SetCurrent(DesignElement element) {
-            bool bolChanged = myCurrentObject != element;
             myCurrentObject = element;
             UpdateView();
-            if (OnCurrentChanged != null && bolChanged) OnCurrentChanged(this, EventArgs.Empty);
+            if (OnCurrentChanged != null) OnCurrentChanged(this, EventArgs.Empty);
         }
 
         // creating with the pushed tool

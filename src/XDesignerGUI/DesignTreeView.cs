@@ -19,6 +19,7 @@ namespace XDesignerGUI {
             if (myDocument != null) Nodes.Add(CreateNode(myDocument));
             if (Nodes.Count > 0) Nodes[0].Expand();
             EndUpdate();
+            if (Nodes.Count > 0) SelectedNode = Nodes[0];
         }
         static TreeNode Find(TreeNodeCollection nodes, DesignElement element) {
             foreach (TreeNode node in nodes) {

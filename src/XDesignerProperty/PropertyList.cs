@@ -62,7 +62,7 @@ namespace XDesignerProperty {
                 Button btn = new Button { FlatStyle = FlatStyle.Flat };
                 btn.Click += (s, e) => {
                     using (ColorDialog dlg = new ColorDialog { Color = (Color)item.Value })
-                        if (dlg.ShowDialog() == DialogResult.OK) ChangeValue(item, dlg.Color);
+                        if (dlg.ShowDialog() == DialogResult.OK) { ChangeValue(item, dlg.Color); Refresh(); }
                 };
                 editor = btn;
             } else {

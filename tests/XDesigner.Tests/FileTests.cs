@@ -2,8 +2,10 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using XDesigner.WinForm;
 using XDesignerDom;
+using XDesignerProperty;
 using Xunit;
 
 namespace XDesigner.Tests {
@@ -56,6 +58,30 @@ namespace XDesigner.Tests {
                 stream.Position = 0;
                 using (var img = Image.FromStream(stream)) Assert.Equal(ImageFormat.Emf, img.RawFormat);
             }
+        }
+
+        [Fact]
+        public void PropertyListShowsTheDocumentAfterStartNewAndOpen() {
+            using (var form = Designer.Start()) {
+                var list = Designer.Get<PropertyList>(form, "myPropertyList");
+                var control = Designer.Get<DesignerViewControl>(form, "myControl");
+                string[] Shown() { return new[] { list.Items["title"].ValueText, list.Items["desc"].ValueText }; }
+                Assert.Equal(new[] { "演示窗体", "两个窗体，按钮链接到第二个窗体" }, Shown());
+                string strFile = Path.GetTempFileName();
+                control.FileName = strFile;
+                Designer.Click(form, "save");
+                Designer.Click(form, "new");
+                Assert.Equal(new[] { "新增文档", "新增文档" }, Shown());
+                Designer.AnswerDialog(() => Designer.Click(form, "open"), DialogResult.OK, dlg => {
+                    All(dlg).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = strFile;
+                    All(dlg).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                });
+                Assert.Equal(new[] { "演示窗体", "两个窗体，按钮链接到第二个窗体" }, Shown());
+                File.Delete(strFile);
+            }
+        }
+        static System.Collections.Generic.IEnumerable<Control> All(Control c) {
+            foreach (Control child in c.Controls) { yield return child; foreach (Control d in All(child)) yield return d; }
         }
     }
 }
