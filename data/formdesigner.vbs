@@ -3,6 +3,6 @@ Sub window_load()
     window.Status = "脚本已加载"
 End Sub
 
-Sub TogglePreview()
-    window.HandleCommand("preview")
+Sub ZoomOut()
+    window.HandleCommand("zoomout")
 End Sub

@@ -164,7 +164,8 @@ namespace XDesigner
 			tabVBA.Text = GetStringRes("scripttitle");
 			myPnlInfo.Text = myControl.AppName;
 			dlgFlash.SetStatus("正在编译脚本...");
-			CompiliteScript(false);
+			try { CompiliteScript(false); }
+			catch(Exception ex) { myControl.Alert("编译错误\r\n" + ex.ToString(),true); }
 		}
 
 		public virtual void AfterLoad()

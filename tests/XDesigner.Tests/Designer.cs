@@ -8,10 +8,11 @@ namespace XDesigner.Tests {
     // the main form started as Main starts it, and its protected parts
     static class Designer {
         // the shipped files are put beside the program's host for the time the form is open
-        public static frmFormDesigner2 Start() {
+        public static frmFormDesigner2 Start(string strScript = null) {
             string[] files = System.IO.Directory.GetFiles(System.AppDomain.CurrentDomain.BaseDirectory, "f*.*")
                 .Where(f => f.EndsWith(".xml") || f.EndsWith(".vbs")).ToArray();
             foreach (string f in files) System.IO.File.Copy(f, System.IO.Path.Combine(Application.StartupPath, System.IO.Path.GetFileName(f)), true);
+            if (strScript != null) System.IO.File.WriteAllText(System.IO.Path.Combine(Application.StartupPath, "formdesigner.vbs"), strScript);
             frmFormDesigner2 form = new frmFormDesigner2();
             form.Disposed += (s, e) => { foreach (string f in files) System.IO.File.Delete(System.IO.Path.Combine(Application.StartupPath, System.IO.Path.GetFileName(f))); };
             form.Show();
@@ -33,7 +34,7 @@ namespace XDesigner.Tests {
             var open = Application.OpenForms.Cast<Form>().ToList();
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) => {
-                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !open.Contains(f) && f.Visible);
+                Form dlg = Application.OpenForms.Cast<Form>().LastOrDefault(f => !open.Contains(f) && f.Visible);
                 if (dlg == null) return;
                 timer.Stop();
                 if (look != null) look(dlg);

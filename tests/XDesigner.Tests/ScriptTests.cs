@@ -30,5 +30,22 @@ namespace XDesigner.Tests {
                 Assert.False(doc.VBAElement.Engine.IsCompiled);
             }
         }
+
+        [Fact]
+        public void MainFormOpensWithTheScriptUncompiledWhenTheSavedScriptDoesNotCompile() {
+            frmFormDesigner2 form = null;
+            string strAlert = null;
+            Designer.AnswerDialog(() => form = Designer.Start("Sub Broken()\r\n    window.NoSuchThing(1)\r\nEnd Sub"), DialogResult.OK,
+                dlg => strAlert = (string)dlg.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg));
+            using (form) {
+                var doc = Designer.Get<WinFormDesignDocument>(form, "myDesignDocument");
+                Assert.True(form.Visible);
+                Assert.StartsWith("编译错误", strAlert);
+                Assert.Contains("script(2)", strAlert);
+                Assert.Contains("NoSuchThing", Designer.Get<TextBox>(form, "txtScript").Text);
+                Assert.False(doc.VBAElement.Engine.IsCompiled);
+                Assert.Equal(2, doc.Items.OfType<DesignWinForm>().Count());
+            }
+        }
     }
 }

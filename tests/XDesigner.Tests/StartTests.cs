@@ -22,6 +22,8 @@ namespace XDesigner.Tests {
                 Assert.Equal(new[] { "设计面板", "输出代码", "脚本" }, Designer.Get<TabControl>(form, "myTab").TabPages.Cast<TabPage>().Select(p => p.Text));
                 Assert.Equal(2, doc.Items.OfType<WinForm.DesignWinForm>().Count());
                 Assert.Equal("脚本已加载", form.Status);
+                form.HandleCommand("vbs:ZoomOut");
+                Assert.True(doc.ViewScale.XZoom > 1);
             }
         }
     }
