@@ -29,11 +29,12 @@ namespace XDesignerDom {
             }
         }
         protected void ReadBounds(IPropertyPackage Loader) {
-            if (Loader.HasModified("left")) myBounds.X = Loader.GetInteger("left", 0);
-            if (Loader.HasModified("top")) myBounds.Y = Loader.GetInteger("top", 0);
-            if (Loader.HasModified("width")) myBounds.Width = Loader.GetInteger("width", 0);
-            if (Loader.HasModified("height")) myBounds.Height = Loader.GetInteger("height", 0);
-            Bounds = myBounds;
+            Rectangle r = myBounds;
+            if (Loader.HasModified("left")) r.X = Loader.GetInteger("left", 0);
+            if (Loader.HasModified("top")) r.Y = Loader.GetInteger("top", 0);
+            if (Loader.HasModified("width")) r.Width = Loader.GetInteger("width", 0);
+            if (Loader.HasModified("height")) r.Height = Loader.GetInteger("height", 0);
+            Bounds = r;
         }
         protected void WriteBounds(IPropertyPackage Saver) {
             Saver.SetInteger("left", myBounds.Left, int.MinValue);
