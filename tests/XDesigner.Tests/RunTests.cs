@@ -25,6 +25,9 @@ namespace XDesigner.Tests {
                 Designer.Drag(form, 204, 34, 384, 154);
                 Designer.Click(form, "button");
                 Designer.Drag(form, 214, 44, 294, 68);
+                Designer.Click(form, "picturebox");
+                Designer.Drag(form, 14, 170, 114, 250);
+                list.ChangeValue(list.Items["dockstyle"], DockStyle.Bottom);
                 Designer.Click(form, "window");
                 Designer.Drag(form, 500, 0, 700, 200);
                 list.ChangeValue(list.Items["caption"], "第二个窗体");
@@ -40,6 +43,7 @@ namespace XDesigner.Tests {
                     Assert.Equal(new Point(7 + 3, 14 + 16), check.Location);
                     Button button = (Button)run.Controls.OfType<Panel>().Single().Controls[0];
                     Assert.Equal("Button1", button.Name);
+                    Assert.Equal(DockStyle.Bottom, run.Controls.OfType<PictureBox>().Single().Dock);
                     string strOpened = null;
                     Timer timer = new Timer { Interval = 50 };
                     timer.Tick += (s, e) => {

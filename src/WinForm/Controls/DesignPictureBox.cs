@@ -17,6 +17,7 @@ namespace XDesigner.WinForm {
             pb.SizeMode = intSizeMode;
             pb.Bounds = this.Bounds;
             pb.BackColor = this.BackColor;
+            pb.Dock = intDockStyle;
             return pb;
         }
         public override bool LoadProperties(IPropertyPackage Loader) {
