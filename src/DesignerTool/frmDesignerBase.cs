@@ -913,10 +913,10 @@ namespace XDesigner
 							element.Font = myFontDialog.Font ;
 							((DesignElement)element).Invalidate ();
 						}
-					}
 
-					this.myDesignDocument.RefreshSize ();
-					this.myDesignDocument.Modified = true;
+						this.myDesignDocument.RefreshSize ();
+						this.myDesignDocument.Modified = true;
+					}
 				}
 			}
 		}
@@ -937,9 +937,9 @@ namespace XDesigner
 							element.TextColor = myColorDialog.Color ;
 							((DesignElement)element).Invalidate();
 						}
-					}
 
-					this.myDesignDocument.Modified = true;
+						this.myDesignDocument.Modified = true;
+					}
 				}
 			}
 		}

@@ -171,6 +171,7 @@ namespace XDesignerDom {
                 element.Bounds = new Rectangle(element.Bounds.X + 8, element.Bounds.Y + 8, element.Width, element.Height);
                 element.ResetID();
                 list.Add(element);
+                RaiseChange(element, 0);
             }
             if (list.Count == 0) return false;
             bolModified = true;
@@ -210,7 +211,7 @@ namespace XDesignerDom {
         public DesignDocumentReader CreateReader() { return new DesignDocumentReader { Document = this }; }
         public void Clear() {
             myItems.Clear();
-            strTitle = null;
+            strTitle = strDesc = null;
             SetCurrentObject(this);
         }
         // the document grows around its elements and fills the view

@@ -161,6 +161,7 @@ namespace XDesignerGUI {
         // editing the text of the current element in place
         protected override void OnMouseDoubleClick(MouseEventArgs e) {
             base.OnMouseDoubleClick(e);
+            if (myDocument == null) return;
             myLabelElement = myDocument.CurrentObject as DesignRectangleElement;
             if (myLabelElement == null || myLabelElement == myDocument) return;
             PropertyPackage p = new PropertyPackage { AllValues = true };
@@ -182,6 +183,7 @@ namespace XDesignerGUI {
             p[strLabelKey].Modified = true;
             myLabelElement.LoadProperties(p);
             Controls.Remove(editor);
+            editor.Dispose();
             myDocument.RaiseChange(myLabelElement, 1);
             Invalidate();
         }

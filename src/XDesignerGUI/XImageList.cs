@@ -11,8 +11,8 @@ namespace XDesignerGUI {
         public virtual int Add(string strName) { return Add(strName, strName); }
         public int Add(string strName, Stream stream) {
             if (stream == null) return -1;
-            myNames.Add(strName);
             using (Image img = Image.FromStream(stream)) myImages.Add(new Bitmap(img));
+            myNames.Add(strName);
             return myImages.Count - 1;
         }
         public int Add(string strName, string strFileName) {

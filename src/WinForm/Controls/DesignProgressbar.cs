@@ -51,7 +51,8 @@ namespace XDesigner.WinForm {
 
         public override string TagName { get { return "progressbar"; } }
         public void AddValue(int vStep) {
-            intValue = intMinimum + (intValue - intMinimum + vStep) % (intMaximum - intMinimum);
+            int intRange = intMaximum - intMinimum;
+            intValue = intRange > 0 ? intMinimum + ((intValue - intMinimum + vStep) % intRange + intRange) % intRange : intMinimum;
             this.UIPropertyChange();
         }
     }

@@ -170,13 +170,16 @@ namespace XDesigner
 					}
 					if(strExtension == "EMF")
 					{
-						FileStream stream = new FileStream(strFileName,FileMode.Create,FileAccess.Write);
-						if(myDocument.CreateMetaImage(stream))
-							stream.Close();
-						myDocument.DesignMode = true;
-						return strFileName;
+						using(FileStream stream = new FileStream(strFileName,FileMode.Create,FileAccess.Write))
+						{
+							bool bolSaved = myDocument.CreateMetaImage(stream);
+							myDocument.DesignMode = true;
+							if(bolSaved)
+								return strFileName;
+						}
 					}
-					SetStatusText("成功保存到 " + strFileName);
+					myDocument.DesignMode = true;
+					SetStatusText("未能保存 " + strFileName);
 				}
 			}
 			return null;
@@ -461,7 +464,7 @@ namespace XDesigner
 						}
 						myTreeView.UpdateElement(document.CurrentObject);
 						TreeNode node = myTreeView.GetNode(document.CurrentObject);
-						if(node != null)
+						if(node != null && OnRefreshTreeNode != null)
 							OnRefreshTreeNode(node,document.CurrentObject);
 					}
 					break;
