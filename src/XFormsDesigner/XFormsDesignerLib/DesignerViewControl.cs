@@ -171,12 +171,11 @@ namespace XDesigner
 					if(strExtension == "EMF")
 					{
 						using(FileStream stream = new FileStream(strFileName,FileMode.Create,FileAccess.Write))
-						{
-							bool bolSaved = myDocument.CreateMetaImage(stream);
-							myDocument.DesignMode = true;
-							if(bolSaved)
+							if(myDocument.CreateMetaImage(stream))
+							{
+								myDocument.DesignMode = true;
 								return strFileName;
-						}
+							}
 					}
 					myDocument.DesignMode = true;
 					SetStatusText("未能保存 " + strFileName);
