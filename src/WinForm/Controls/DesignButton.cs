@@ -10,8 +10,7 @@ namespace XDesigner.WinForm {
         protected DockStyle intDockStyle = DockStyle.None;
 
         public Control CreateControl() {
-            Button b;
-            b = new Button();
+            Button b = new Button();
             b.Text = strText;
             b.Name = strID;
             b.BackColor = intBackColor;
@@ -31,7 +30,7 @@ namespace XDesigner.WinForm {
 
         public override bool SaveProperties(IPropertyPackage Saver) {
             base.SaveProperties(Saver);
-            Saver.SetEnum("dockstyle", (Enum)intDockStyle, DockStyle.None);
+            Saver.SetEnum("dockstyle", intDockStyle, DockStyle.None);
             return true;
         }
 

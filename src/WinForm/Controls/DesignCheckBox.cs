@@ -11,8 +11,7 @@ namespace XDesigner.WinForm {
         public DesignCheckBox() => this.myFont = Control.DefaultFont;
 
         public Control CreateControl() {
-            CheckBox c;
-            c = new CheckBox();
+            CheckBox c = new CheckBox();
             c.Text = strText;
             c.Name = strID;
             c.Checked = this.Checked;
@@ -51,7 +50,7 @@ namespace XDesigner.WinForm {
 
         public override bool SaveProperties(IPropertyPackage Saver) {
             base.SaveProperties(Saver);
-            Saver.SetEnum("dockstyle", (Enum)intDockStyle, DockStyle.None);
+            Saver.SetEnum("dockstyle", intDockStyle, DockStyle.None);
             return true;
         }
 

@@ -31,8 +31,8 @@ namespace XDesigner.WinForm {
         }
 
         public override bool SaveProperties(IPropertyPackage Saver) {
-            Saver.SetEnum("dropdownstyle", (Enum)intDropdownStyle, ComboBoxStyle.DropDown);
-            Saver.SetEnum("dockstyle", (Enum)intDockStyle, DockStyle.None);
+            Saver.SetEnum("dropdownstyle", intDropdownStyle, ComboBoxStyle.DropDown);
+            Saver.SetEnum("dockstyle", intDockStyle, DockStyle.None);
             return base.SaveProperties(Saver);
         }
 

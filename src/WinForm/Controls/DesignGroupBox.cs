@@ -42,7 +42,7 @@ namespace XDesigner.WinForm {
             Saver.SetColor("backcolor", intBackColor, SystemColors.Control);
             Saver.SetString("id", strID);
             Saver.SetString("text", strText);
-            Saver.SetEnum("dockstyle", (Enum)intDockStyle, DockStyle.None);
+            Saver.SetEnum("dockstyle", intDockStyle, DockStyle.None);
             return true;
         }
         public override bool ToXML(XmlElement RootElement) {

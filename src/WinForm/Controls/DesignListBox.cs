@@ -30,7 +30,7 @@ namespace XDesigner.WinForm {
         }
         public override bool SaveProperties(IPropertyPackage Saver) {
             base.SaveProperties(Saver);
-            Saver.SetEnum("dockstyle", (Enum)intDockStyle, DockStyle.None);
+            Saver.SetEnum("dockstyle", intDockStyle, DockStyle.None);
             return true;
         }
 

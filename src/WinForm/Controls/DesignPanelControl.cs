@@ -48,10 +48,10 @@ namespace XDesigner.WinForm {
 
         public override bool SaveProperties(IPropertyPackage Saver) {
             Saver.SetString("id", strID);
-            Saver.SetEnum("borderstyle", (Enum)intBorderStyle, BorderStyle.Fixed3D);
+            Saver.SetEnum("borderstyle", intBorderStyle, BorderStyle.Fixed3D);
             Saver.SetColor("backcolor", intBackColor, SystemColors.Control);
             Saver.SetBoolean("enable", bolEnable, true);
-            Saver.SetEnum("dockstyle", (Enum)intDockStyle, DockStyle.None);
+            Saver.SetEnum("dockstyle", intDockStyle, DockStyle.None);
             base.WriteBounds(Saver);
             return true;
         }

@@ -32,9 +32,9 @@ namespace XDesigner.WinForm {
         }
         public override bool SaveProperties(IPropertyPackage Saver) {
             Saver.SetString("id", strID);
-            Saver.SetEnum("borderstyle", (Enum)intBorderStyle, BorderStyle.Fixed3D);
-            Saver.SetEnum("sizemode", (Enum)intSizeMode, PictureBoxSizeMode.Normal);
-            Saver.SetEnum("dockstyle", (Enum)intDockStyle, DockStyle.None);
+            Saver.SetEnum("borderstyle", intBorderStyle, BorderStyle.Fixed3D);
+            Saver.SetEnum("sizemode", intSizeMode, PictureBoxSizeMode.Normal);
+            Saver.SetEnum("dockstyle", intDockStyle, DockStyle.None);
             base.WriteBounds(Saver);
             Saver.SetString("id", strID);
             return true;

@@ -25,8 +25,8 @@ namespace XDesigner.WinForm {
         }
         public override bool LoadProperties(IPropertyPackage Loader) {
             if (Loader.HasModified("maximum")) intMaximum = Loader.GetInteger("maximum", 100);
-            if (Loader.HasModified("minimum")) intMinimum = +Loader.GetInteger("minimum", 0);
-            if (Loader.HasModified("value")) intValue = +Loader.GetInteger("value", 0);
+            if (Loader.HasModified("minimum")) intMinimum = Loader.GetInteger("minimum", 0);
+            if (Loader.HasModified("value")) intValue = Loader.GetInteger("value", 0);
             if (Loader.HasModified("id")) strID = Loader.GetString("id");
             if (Loader.HasModified("dockstyle")) intDockStyle = (DockStyle)Loader.GetEnum("dockstyle", DockStyle.None);
             base.ReadBounds(Loader);
@@ -36,7 +36,7 @@ namespace XDesigner.WinForm {
 
         public override bool SaveProperties(IPropertyPackage Saver) {
             base.WriteBounds(Saver);
-            Saver.SetEnum("dockstyle", (Enum)intDockStyle, DockStyle.None);
+            Saver.SetEnum("dockstyle", intDockStyle, DockStyle.None);
             Saver.SetInteger("maximum", intMaximum, 100);
             Saver.SetInteger("minimum", intMinimum, 0);
             Saver.SetInteger("value", intValue, 0);

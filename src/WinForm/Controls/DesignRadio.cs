@@ -11,8 +11,7 @@ namespace XDesigner.WinForm {
         public DesignRadio() => this.myFont = Control.DefaultFont;
 
         public Control CreateControl() {
-            RadioButton c;
-            c = new RadioButton();
+            RadioButton c = new RadioButton();
             c.Text = strText;
             c.Name = strID;
             c.Checked = this.Checked;
@@ -32,7 +31,7 @@ namespace XDesigner.WinForm {
 
         public override bool SaveProperties(IPropertyPackage Saver) {
             base.SaveProperties(Saver);
-            Saver.SetEnum("dockstyle", (Enum)intDockStyle, DockStyle.None);
+            Saver.SetEnum("dockstyle", intDockStyle, DockStyle.None);
             return true;
         }
 
