@@ -158,7 +158,7 @@ namespace XDesigner
 			myPropertyList.BindControl = this.pnlPropertyList;
 			PropertyBooleanItem.CompressXML = false;
 			myPropertyList.AddStringConvert(AppResource.Instance.GetStringTable("property"));
-			((System.Windows.Forms.TreeView)this.myTreeView).ImageList =imgApp.CreateStdImageList();
+			this.myTreeView.ImageList =imgApp.CreateStdImageList();
 			tabCode.Text = GetStringRes("outputcode");
 			tabDesign.Text = GetStringRes("designpanel");
 			tabVBA.Text = GetStringRes("scripttitle");
@@ -559,7 +559,7 @@ namespace XDesigner
 				foreach(string strFileName in info.FileNames)
 				{
 					string strName = info.RootPath + strFileName;
-					ImgList.Add(strName,(System.IO.Stream)(this.GetType().Assembly.GetManifestResourceStream(strName)));
+					ImgList.Add(strName,this.GetType().Assembly.GetManifestResourceStream(strName));
 				}
 			}
 			else
@@ -629,7 +629,7 @@ namespace XDesigner
 		}
 		protected System.IO.Stream GetResourceStream (string vName)
 		{
-			return (System.IO.Stream)(this.GetType().Assembly.GetManifestResourceStream(vName));
+			return this.GetType().Assembly.GetManifestResourceStream(vName);
 		}
 			
 		protected virtual void CreateButtonClick(XToolbar toolbar,XToolButton button)
