@@ -174,7 +174,6 @@ namespace XDesignerDom {
                 RaiseChange(element, 0);
             }
             if (list.Count == 0) return false;
-            bolModified = true;
             mySelection.Clear();
             mySelection.AddRange(list);
             SetCurrent(list[0]);
